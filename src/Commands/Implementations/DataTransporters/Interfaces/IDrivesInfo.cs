@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace Commands.Implementations.DataTransporters.Interfaces
+{
+    public interface IDrivesInfo
+    {
+        DriveInfo[] AllDrivesInfo { get; }
+    }
+}

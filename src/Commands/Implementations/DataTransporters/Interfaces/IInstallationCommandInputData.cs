@@ -1,0 +1,7 @@
+namespace Commands.Implementations.DataTransporters.Interfaces
+{
+    public interface IInstallationCommandInputData
+    {
+        string InstallationFolder { get; }
+    }
+}

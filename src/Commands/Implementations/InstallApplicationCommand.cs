@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using Commands.Implementations.DataTransporters;
+using Commands.Interfaces;
+using Data;
+using DefaultNamespace;
+using Services.Implementation;
+
+namespace Commands.Implementations
+{
+    public class InstallApplicationCommand : ICommand<InstallationOutputData>
+    {
+        private InstallationOutputData _installationOutputData;
+        public event EventHandler OnSuccess;
+        public event EventHandler OnError;
+
+        public void Execute(InstallationOutputData installationOutputData)
+        {
+            _installationOutputData = installationOutputData;
+            DeletePreviousInstallationFolder();
+            UzipApplication();
+            SetPersistanceOptions();
+            DeleteTempFolder();
+        }
+
+
+        private void DeletePreviousInstallationFolder()
+        {
+            if (File.Exists(_installationOutputData.ExecutablePath))
+            {
+                Directory.Delete(_installationOutputData.SelectedInstallationFolder, true);
+            }
+        }
+
+        private void UzipApplication()
+        {
+            try { ZipFile.ExtractToDirectory(_installationOutputData.DownloadedFileAddress, _installationOutputData.SelectedInstallationFolder); }
+            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.UNZIP_ERROR)); }
+        }
+
+        private void SetPersistanceOptions()
+        {
+            var playerPrefPersistance = new PlayerPrefsPersistanceService();
+            var installationFolderPersistance =
+                new PersistanceInputData(Constants.INSTALLATION_FOLDER_KEY, _installationOutputData.SelectedInstallationFolder);
+            playerPrefPersistance.Save(installationFolderPersistance);
+
+            var installedVersion =
+                new PersistanceInputData(Constants.INSTALLED_VERSION, _installationOutputData.ServerVersion);
+            playerPrefPersistance.Save(installedVersion);
+        }
+
+        private void DeleteTempFolder()
+        {
+            try
+            {
+                File.Delete(_installationOutputData.DownloadedFileAddress);
+                OnSuccess?.Invoke(this, EventArgs.Empty);
+            }
+            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.DELETE_TEMP_FILE_ERROR)); }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface IEnvironmentDataAccess
+{
+    Boolean Is64BitsOS { get; }
+}

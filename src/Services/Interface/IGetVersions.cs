@@ -1,0 +1,7 @@
+namespace Services.Interface
+{
+    public interface IGetVersions
+    {
+        void GetCompatibleVersions();
+    }
+}

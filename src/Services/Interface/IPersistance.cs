@@ -1,0 +1,11 @@
+using Data;
+
+namespace Services.Interface
+{
+    public interface IPersistance
+    {
+        void Save(PersistanceInputData inputData);
+
+        PersistanceOutputData Get(PersistanceInputData inputData);
+    }
+}

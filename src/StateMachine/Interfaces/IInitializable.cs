@@ -1,0 +1,9 @@
+using Notifier.Interface;
+
+namespace StateMachine.Interfaces
+{
+    public interface IInitializable
+    {
+        void Initialize(INotify notifier);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using StateMachine.States;
+
+namespace StateMachine.Interfaces
+{
+    public interface IStateMachine
+    {
+        void ChangeState(AbstractBaseState state, EventArgs eventArgs);
+    }
+}

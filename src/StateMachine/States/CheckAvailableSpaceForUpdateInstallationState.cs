@@ -1,0 +1,40 @@
+namespace StateMachine.States
+{
+    using System;
+    using Commands.Implementations;
+    using Commands.Interfaces;
+    using Data;
+    using UnityEngine;
+    using ICommand = Commands.Interfaces.ICommand;
+
+    public class CheckAvailableSpaceForUpdateInstallationState : AbstractBaseState
+    {
+        private Commands.Interfaces.ICommand<long, long> _checkEnoughDiskSpaceCommand;
+
+        public CheckAvailableSpaceForUpdateInstallationState(IDataModel installationDataModel) : base(installationDataModel)
+        {
+        }
+
+        public override void Enter()
+        {
+            this._checkEnoughDiskSpaceCommand = new CheckEnoughDiskSpaceCommand();
+            this._checkEnoughDiskSpaceCommand.OnSuccess += this.DownloadApplication;
+            this._checkEnoughDiskSpaceCommand.OnError += this.NotEnoughDiskSpace;
+            this._checkEnoughDiskSpaceCommand.Execute(this._installationDataModel.GetAvailableSpaceOfSelectedDrive(), this._installationDataModel.GetEstimatedNeededSpace());
+        }
+
+        private void NotEnoughDiskSpace(System.Object sender, EventArgs eventErrorData)
+        {
+            this._checkEnoughDiskSpaceCommand.OnSuccess -= this.DownloadApplication;
+            this._checkEnoughDiskSpaceCommand.OnError -= this.NotEnoughDiskSpace;
+            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData("No se dispone de espacio suficiente para hacer la actualización, se va a ejecutar la versión instalada..."));
+        }
+
+        private void DownloadApplication(System.Object sender, EventArgs e)
+        {
+            this._checkEnoughDiskSpaceCommand.OnSuccess -= this.DownloadApplication;
+            this._checkEnoughDiskSpaceCommand.OnError -= this.NotEnoughDiskSpace;
+            this.NextState(new DownloadFileState(_installationDataModel), new InfoTextData("Se está descargando una nueva versión de jallevia"));
+        }
+    }
+}

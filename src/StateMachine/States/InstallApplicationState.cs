@@ -1,0 +1,52 @@
+using System;
+using Commands.Implementations;
+using Commands.Implementations.DataTransporters;
+using Commands.Interfaces;
+using Data;
+
+namespace StateMachine.States
+{
+    public class InstallApplicationState : AbstractBaseState
+    {
+        private ICommand<InstallationOutputData> _installApplicationCommand;
+
+        public InstallApplicationState(IDataModel installationDataModel) : base(installationDataModel)
+        {
+        }
+
+        public override void Enter()
+        {
+            _installApplicationCommand = new InstallApplicationCommand();
+            _installApplicationCommand.OnSuccess += InstallSuccessfullyCompleted;
+            _installApplicationCommand.OnError += ErrorInstallingAppplication;
+            _installApplicationCommand.Execute(GetInstallationOutPutData());
+        }
+
+        private InstallationOutputData GetInstallationOutPutData()
+        {
+            return new InstallationOutputData(_installationDataModel.GetArchitectureFolder(),
+                                              _installationDataModel.GetDownloadedFileAddress(),
+                                              _installationDataModel.SelectedInstallationFolder,
+                                              _installationDataModel.ServerVersion,
+                                              _installationDataModel.TempFolder,
+                                              _installationDataModel.GetExecutablePath());
+        }
+
+        private void InstallSuccessfullyCompleted(object sender, EventArgs eventArgs)
+        {
+            _installApplicationCommand.OnSuccess -= InstallSuccessfullyCompleted;
+            _installApplicationCommand.OnError -= ErrorInstallingAppplication;
+            
+            string textInfo = _installationDataModel.IsB2B ? "Iniciando Allera" : "Iniciando Jallevia";
+
+            NextState(new LaunchJalleviaState(_installationDataModel), new InfoTextData(textInfo));
+        }
+
+        private void ErrorInstallingAppplication(object sender, EventArgs eventErrorArgs)
+        {
+            _installApplicationCommand.OnSuccess -= InstallSuccessfullyCompleted;
+            _installApplicationCommand.OnError -= ErrorInstallingAppplication;
+            NextState(new GeneralErroState(_installationDataModel), eventErrorArgs);
+        }
+    }
+}

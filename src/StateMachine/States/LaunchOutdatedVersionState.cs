@@ -1,0 +1,19 @@
+using System.Threading.Tasks;
+using Data;
+
+namespace StateMachine.States
+{
+    public class LaunchOutdatedVersionState : AbstractBaseState
+    {
+        public LaunchOutdatedVersionState(IDataModel installationDataModel) : base(installationDataModel)
+        {
+        }
+
+        public override async void Enter()
+        {
+            await Task.Delay(4000);
+            string stringToShow = _installationDataModel.IsB2B ? "Iniciando Allera" : "Iniciando Jallevia";
+            NextState(new LaunchJalleviaState(_installationDataModel), new InfoTextData(stringToShow));
+        }
+    }
+}

@@ -4,7 +4,6 @@ using Definitions;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
 using Utils;
 using Object = UnityEngine.Object;
 

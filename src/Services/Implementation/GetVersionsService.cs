@@ -12,7 +12,7 @@ namespace Services.Implementation
         
         public void GetCompatibleVersions()
         {
-            RequestsController.SendPostRequest("https://api.launcher-service.example/api/version/getAll",
+            RequestsController.SendPostRequest(Commands.Definitions.HOST + "/api/version/getAll",
                                                       null, 
                                                       false,   
                                                      response =>

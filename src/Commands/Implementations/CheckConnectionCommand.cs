@@ -32,7 +32,6 @@ namespace Commands.Implementations
             }
             catch
             {
-                OnError?.Invoke(this, new ErrorStateData("No hay conexión a internet"));
                 Retry();
             }
         }

@@ -87,7 +87,7 @@ namespace Data
 
         public string GetExecutablePath()
         {
-            return SelectedInstallationFolder + GetExecutableFullName();
+            return SelectedInstallationFolder + GetExecutableFullName().Replace('\\', Path.DirectorySeparatorChar);
         }
 
         public string GetExecutableFullName()

@@ -10,13 +10,32 @@ namespace StateMachine.States
     public class CheckAvailableSpaceForUpdateInstallationState : AbstractBaseState
     {
         private Commands.Interfaces.ICommand<long, long> _checkEnoughDiskSpaceCommand;
+        private Commands.Interfaces.ICommand<string> _getRemoteFileSize;
 
         public CheckAvailableSpaceForUpdateInstallationState(IDataModel installationDataModel) : base(installationDataModel)
         {
+            this._getRemoteFileSize = new GetRemoteFileSizeCommand();
         }
 
         public override void Enter()
         {
+            this._getRemoteFileSize.OnSuccess += this.RemoteFileSizeGetted;
+            this._getRemoteFileSize.OnError += this.RemoteFileSizeError;
+            this._getRemoteFileSize.Execute(this._installationDataModel.GetURLAdrress());
+        }
+
+        private void RemoteFileSizeError(System.Object sender, EventArgs eventErrorData)
+        {
+            this._getRemoteFileSize.OnSuccess -= this.RemoteFileSizeGetted;
+            this._getRemoteFileSize.OnError -= this.RemoteFileSizeError;
+            this.NextState(new GeneralErroState(_installationDataModel), eventErrorData);
+        }
+
+        private void RemoteFileSizeGetted(System.Object sender, EventArgs eventArgs)
+        {
+            this._getRemoteFileSize.OnSuccess -= this.RemoteFileSizeGetted;
+            this._getRemoteFileSize.OnError -= this.RemoteFileSizeError;
+            _installationDataModel.SetDownloadLength(((ContentLenghtInputData) eventArgs).ContentLenght);
             this._checkEnoughDiskSpaceCommand = new CheckEnoughDiskSpaceCommand();
             this._checkEnoughDiskSpaceCommand.OnSuccess += this.DownloadApplication;
             this._checkEnoughDiskSpaceCommand.OnError += this.NotEnoughDiskSpace;

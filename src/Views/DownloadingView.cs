@@ -20,6 +20,7 @@ namespace Views
 
 		public void DownloadCompleted()
 		{
+			UpdateProgressBar(100);
 		}
 
 		public void SetMessageText(string message)

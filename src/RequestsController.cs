@@ -272,8 +272,8 @@ public static class RequestsController
 			_currentRequestTries = 0;
 		}
 
-		// Raised for every response, whether it succeeded or failed.
-		OnAnyError?.Invoke(request);
+		// Raised for every failed response, an HTTP or a network error.
+		if (request.isHttpError || request.isNetworkError) OnAnyError?.Invoke(request);
 
 		// HTTP errors still advance the queue, but network errors never do: a retry keeps the
 		// head, and when retries run out the queue is already empty.

@@ -12,9 +12,9 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        LinuxPlayer = 13
+        OSXPlayer,
+        WindowsPlayer,
+        LinuxPlayer
     }
 
     public enum NetworkReachability
@@ -110,11 +110,9 @@ namespace UnityEngine
             if (found == null) return null;
 
             string text = File.ReadAllText(found);
-            Object asset = typeof(T) == typeof(TextAsset)
-                ? new TextAsset(text)
-                : (Object) JsonSerializer.Deserialize(text, typeof(T), JsonUtility.Options);
-            asset.name = Path.GetFileName(path);
-            return asset as T;
+            return typeof(T) == typeof(TextAsset)
+                ? new TextAsset(text) as T
+                : (T) JsonSerializer.Deserialize(text, typeof(T), JsonUtility.Options);
         }
     }
 

@@ -32,6 +32,8 @@ namespace Utils
 
             public const string DELETE_TEMP_FILE_ERROR = "Error borrando el archivo temporal";
 
+            public const string DELETE_PREVIOUS_INSTALLATION_ERROR = "Error borrando la instalación anterior";
+
             public const string INSTALLATION_FOLDER_B2C = "Jallevia";
             public const string INSTALLATION_FOLDER_B2B = "Allera";
             public const string ZIP_FILE = "jallevia.zip";

@@ -18,25 +18,30 @@ namespace Commands.Implementations
         public void Execute(InstallationOutputData installationOutputData)
         {
             _installationOutputData = installationOutputData;
-            DeletePreviousInstallationFolder();
-            UzipApplication();
+            if (!DeletePreviousInstallationFolder() || !UzipApplication()) return;
             SetPersistanceOptions();
             DeleteTempFolder();
         }
 
 
-        private void DeletePreviousInstallationFolder()
+        private bool DeletePreviousInstallationFolder()
         {
-            if (File.Exists(_installationOutputData.ExecutablePath))
+            try
             {
-                Directory.Delete(_installationOutputData.SelectedInstallationFolder, true);
+                if (File.Exists(_installationOutputData.ExecutablePath))
+                {
+                    Directory.Delete(_installationOutputData.SelectedInstallationFolder, true);
+                }
+
+                return true;
             }
+            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.DELETE_PREVIOUS_INSTALLATION_ERROR)); return false; }
         }
 
-        private void UzipApplication()
+        private bool UzipApplication()
         {
-            try { ZipFile.ExtractToDirectory(_installationOutputData.DownloadedFileAddress, _installationOutputData.SelectedInstallationFolder); }
-            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.UNZIP_ERROR)); }
+            try { ZipFile.ExtractToDirectory(_installationOutputData.DownloadedFileAddress, _installationOutputData.SelectedInstallationFolder); return true; }
+            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.UNZIP_ERROR)); return false; }
         }
 
         private void SetPersistanceOptions()

@@ -21,17 +21,22 @@ namespace Commands.Implementations
             {
                 var request = WebRequest.Create(downloadOutputData.URLAddress);
                 request.Method = "GET";
-                using var client = new WebClient();
-                client.DownloadFileAsync(new Uri(downloadOutputData.URLAddress), downloadOutputData.FileAddress);
+                var client = new WebClient();
                 client.DownloadProgressChanged += Progressbar;
 
                 client.DownloadFileCompleted += DownloadCompleted;
+                client.DownloadFileAsync(new Uri(downloadOutputData.URLAddress), downloadOutputData.FileAddress);
             }
             catch (UnauthorizedAccessException) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.PERMISSIONS_ERROR)); }
             catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.ERROR_DOWNLOADING_FILE)); }
         }
 
-        private void DownloadCompleted(object sender, AsyncCompletedEventArgs e) { OnSuccess?.Invoke(this, EventArgs.Empty); }
+        private void DownloadCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            ((WebClient) sender).Dispose();
+            if (e.Error != null || e.Cancelled) OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.ERROR_DOWNLOADING_FILE));
+            else OnSuccess?.Invoke(this, EventArgs.Empty);
+        }
 
         private void Progressbar(object sender, DownloadProgressChangedEventArgs progress) { OnDownloadingActive?.Invoke(this, new ProgressBarEventData(progress.ProgressPercentage)); }
     }

@@ -52,6 +52,7 @@ namespace StateMachine.States
         {
             _getBuildTargetSettingCommand.OnSuccess -= GetBuildTargetSettingCommandSuccess;
             _getBuildTargetSettingCommand.OnError -= GetBuildTargetSettingCommandError;
+            NextState(new GeneralErroState(_installationDataModel), new ErrorStateData("Ha surgido un error vuelve a iniciar el launcher"));
         }
 
         private void GetBuildTargetSettingCommandSuccess(object sender, EventArgs eventArgs)
@@ -78,6 +79,7 @@ namespace StateMachine.States
             _checkDeepFreezeCommand.OnSuccess -= CheckDeepFreezeCommandOnSuccess;
             _checkDeepFreezeCommand.OnError -= CheckDeepFreezeCommandOnError;
             Debug.LogError(((ErrorStateData)e)._errorText);
+            NextState(new GeneralErroState(_installationDataModel), e);
         }
 
         private void CheckDeepFreezeCommandOnSuccess(object sender, EventArgs e)

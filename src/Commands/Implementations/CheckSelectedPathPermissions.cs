@@ -19,7 +19,7 @@ namespace Commands.Implementations
             try
             {
                 using (FileStream fs = File.Create(
-                    Path.Combine(Directory.GetParent(dirPath).FullName, 
+                    Path.Combine(Directory.Exists(dirPath) ? dirPath : Directory.GetParent(dirPath).FullName, 
                                  Path.GetRandomFileName()), 
                         1, 
                         FileOptions.DeleteOnClose))

@@ -59,8 +59,7 @@ public static class RequestsController
 	}
 
 	/// <summary>
-	/// Retries are rebuilt from the last request actually sent, not from the one whose response
-	/// arrived.
+	/// The last request actually sent.
 	/// </summary>
 	private static RequestData _lastSendedRequest;
 
@@ -190,7 +189,7 @@ public static class RequestsController
 			// is pending.
 			requestData.request.SendWebRequest().completed += (async) =>
 			{
-				if (OnResponseIsRecieved(requestData.request))
+				if (OnResponseIsRecieved(requestData))
 				{
 					requestData.callback?.Invoke(requestData.request);
 				}
@@ -216,10 +215,11 @@ public static class RequestsController
 	/// <summary>
 	/// Method to handle any kind of error happend with the request
 	/// </summary>
-	/// <param name="request">Unity request</param>
+	/// <param name="requestData">Info of the request whose response arrived</param>
 	/// <returns></returns>
-	private static bool OnResponseIsRecieved(UnityWebRequest request)
+	private static bool OnResponseIsRecieved(RequestData requestData)
 	{
+		UnityWebRequest request = requestData.request;
 		// removeFromQueue controls the callback, and ignoreAnyErorrOnQueue controls whether the
 		// queue advances.
 		bool removeFromQueue = true;
@@ -253,9 +253,9 @@ public static class RequestsController
 
 					RequestData retryRequest = new RequestData()
 					{
-						callback = _lastSendedRequest.callback,
-						request = DuplicateRequest(_lastSendedRequest.request, _lastSendedRequest.useToken),
-						useToken = _lastSendedRequest.useToken
+						callback = requestData.callback,
+						request = DuplicateRequest(request, requestData.useToken),
+						useToken = requestData.useToken
 					};
 
 					_currentRequestTries++;

@@ -89,7 +89,7 @@ public class RequestsControllerTests
     }
 
     [Fact]
-    public void NetworkError_IsRetriedFiveTimesThenRaisedAndTheQueueDropped()
+    public void NetworkError_IsRetriedFiveTimesThenRaisedAndTheQueueDropped_AndOutsideQueueModeTheFailedRequestIsRetried()
     {
         Player.Begin();
         var log = new StringWriter();
@@ -117,9 +117,25 @@ public class RequestsControllerTests
             Assert.Single(answered);
             Assert.True(answered[0].isNetworkError);
             Assert.Contains("Retrying request: 5/5", log.ToString());
+
+            using HttpListener listener = Listen();
+            RequestsController.IsQueueMode = false;
+            answered.Clear();
+            RequestsController.SendGetRequest("http://localhost:5079/", null, false, answered.Add);
+            RequestsController.SendGetRequest(Url, null, false, answered.Add);
+            for (int frame = 0; frame < 4000 && networkErrors.Count < 2; frame++)
+            {
+                Player.Step();
+                Thread.Sleep(10);
+            }
+
+            Assert.Equal(2, networkErrors.Count);
+            Assert.Equal(new[] { Url, "http://localhost:5079/" }, answered.ConvertAll(request => request.url));
+            Assert.Single(_authorizations);
         }
         finally
         {
+            RequestsController.IsQueueMode = true;
             RequestsController.OnNetWorkError -= onNetworkError;
             Console.SetError(error);
         }

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -128,15 +129,18 @@ public class CheckUpdate : MonoBehaviour
 		}
 		catch (System.Exception e)
 		{
-			Debug.Log(e.Message);
+			Debug.LogError(e.Message);
 		}
 	}
 
 	private IEnumerator GetAllFolders()
 	{
-		// Searches every level below Program Files for directories named Jallevia.
-		List<string> jalleviaDirectories = new List<string>(Directory.GetDirectories(@"C:\\Program Files", "Jallevia",
-			SearchOption.AllDirectories));
+		// Searches every level below Program Files for directories named Jallevia, off the main thread and
+		// passing over the folders that cannot be read.
+		Task<string[]> search = Task.Run(() => Directory.GetDirectories(@"C:\\Program Files", "Jallevia",
+			new EnumerationOptions { RecurseSubdirectories = true, AttributesToSkip = 0 }));
+		while (!search.IsCompleted) yield return null;
+		List<string> jalleviaDirectories = new List<string>(search.Result);
 
 		jalleviaDirectories.ForEach((directory) =>
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +22,11 @@ public class CheckUpdateTests
             Console.SetError(log);
             Player.Begin();
             new GameObject("CheckUpdate").AddComponent<CheckUpdate>();
-            Player.Step();
+            for (int frame = 0; frame < 200 && log.ToString().Length == 0; frame++)
+            {
+                Player.Step();
+                Thread.Sleep(5);
+            }
         }
         finally
         {

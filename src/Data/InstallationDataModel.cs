@@ -82,7 +82,7 @@ namespace Data
 
         public bool HasEnoughSpaceToInstall()
         {
-            return GetAvailableSpaceOfSelectedDrive() < GetRemoteFileLength();
+            return GetAvailableSpaceOfSelectedDrive() >= GetRemoteFileLength();
         }
 
         public string GetExecutablePath()

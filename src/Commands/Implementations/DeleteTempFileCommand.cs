@@ -25,7 +25,7 @@ namespace Commands.Implementations
             }
 
             try { File.Delete(zipFilePath); }
-            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(ERROR_DELETING_FILE)); }
+            catch (Exception) { OnError?.Invoke(this, new ErrorStateData(ERROR_DELETING_FILE)); return; }
 
             OnSuccess?.Invoke(this, EventArgs.Empty);
         }

@@ -17,24 +17,52 @@ public class JobTests
     private const string LaunchingOutdated = "No se ha podido comprobar la última versión de la aplicación, se va a ejecutar la versión instalada...";
 
     [Fact]
-    public void Start_ShowsTheConnectionCheck()
+    public void Start_ShowsTheConnectionCheck_OrAnErrorWhenTheBuildSettingsFailToLoad()
     {
-        using var launch = new Launch();
-        launch.Start();
+        using (var launch = new Launch())
+        {
+            launch.Start();
+            Assert.True(launch.Shows("Comprobando conexión"), Player.Screen);
+        }
 
-        Assert.True(launch.Shows("Comprobando conexión"), Player.Screen);
+        string settings = Path.Combine(AppContext.BaseDirectory, "Resources", "Settings", "BuildTargetSettings.json");
+        string b2c = File.ReadAllText(settings);
+        try
+        {
+            File.WriteAllText(settings, "{");
+            using var broken = new Launch();
+            broken.Start();
+            Assert.True(broken.Shows("Ha surgido un error vuelve a iniciar el launcher"), Player.Screen);
+        }
+        finally
+        {
+            File.WriteAllText(settings, b2c);
+        }
     }
 
     [Fact]
-    public void ConnectionCheck_TriesThreeTimesThenShowsTheError()
+    public void ConnectionCheck_TriesThreeTimesThenShowsTheError_AndGoesOnWhenALaterTryGetsThrough()
     {
-        using var launch = new Launch();
-        WebRequest.DefaultWebProxy = new WebProxy("http://localhost:5079");
-        var clock = Stopwatch.StartNew();
-        launch.Start();
+        using (var launch = new Launch())
+        {
+            WebRequest.DefaultWebProxy = new WebProxy("http://localhost:5079");
+            var clock = Stopwatch.StartNew();
+            launch.Start();
 
-        Assert.True(launch.Shows(NoConnection), Player.Screen);
-        Assert.True(clock.Elapsed.TotalSeconds >= 6, "three tries, two seconds apart");
+            Assert.True(launch.Shows(NoConnection), Player.Screen);
+            Assert.True(clock.Elapsed.TotalSeconds >= 6, "three tries, two seconds apart");
+        }
+
+        using var later = new Launch();
+        later.Package("1.0.0");
+        WebRequest.DefaultWebProxy = new WebProxy("http://localhost:5079");
+        var firstTry = Stopwatch.StartNew();
+        later.Start();
+        Assert.True(later.Until(() => firstTry.Elapsed.TotalSeconds >= 3), "the first try fails at two seconds");
+        WebRequest.DefaultWebProxy = new WebProxy(LauncherServer.Url);
+
+        Assert.True(later.Shows("[Select]"), Player.Screen);
+        Assert.False(later.Showed(NoConnection));
     }
 
     [Fact]
@@ -82,10 +110,34 @@ public class JobTests
         Assert.True(launch.Showed("Comprobando requisitos"));
         Assert.True(launch.Showed("Progress "));
         Assert.True(launch.Showed("Iniciando Jallevia"));
-        Assert.Contains("Jallevia 1.0.0 started", launch.Log.ToString());
+        Assert.True(launch.Started("Jallevia 1.0.0 started"));
         Assert.Equal(Path.Combine(apps, "Jallevia"), PlayerPrefs.GetString("Installation_Folder"));
         Assert.Equal("1.0.0", PlayerPrefs.GetString("Installed_version"));
         Assert.False(File.Exists(Path.Combine(launch.Temp, "jallevia.zip")));
+    }
+
+    [Fact]
+    public void FreshInstall_ShowsTheErrorWhenTheDownloadOrTheUnzipFails()
+    {
+        using (var launch = new Launch())
+        {
+            launch.Package("1.0.0");
+            launch.Start();
+            Assert.True(launch.Shows("[Select]"), Player.Screen);
+            var model = new InstallationDataModel();
+            model.SetDownloadURL(LauncherServer.Url + "/packages/b2c/Debian/9.9.9.zip");
+            model.SetSelectedOption(Path.Combine(launch.Home, "Jallevia"));
+            JalleviaLauncherStateMachine.Instance.ChangeState(new DownloadFileState(model), EventArgs.Empty);
+            Assert.True(launch.Shows("Error descargando el archivo"), Player.Screen);
+        }
+
+        using var broken = new Launch();
+        broken.BrokenPackage("1.0.0");
+        broken.Start();
+        Assert.True(broken.Shows("[Select]"), Player.Screen);
+        Player.Type("Select");
+        Assert.True(broken.Shows("Error descomprimiendo el archivo"), Player.Screen);
+        Assert.Equal("", PlayerPrefs.GetString("Installed_version"));
     }
 
     [Fact]
@@ -115,20 +167,31 @@ public class JobTests
         Player.Type("Folder=" + Path.Combine(file, "Jallevia"));
         Player.Type("Select");
         Assert.True(unwritable.Shows("Error de permisos"), Player.Screen);
+
+        using var writableParent = new Launch();
+        writableParent.Package("1.0.0");
+        writableParent.Start();
+        Assert.True(writableParent.Shows("[Select]"), Player.Screen);
+        Player.Type("Folder=/proc");
+        Player.Type("Select");
+        Assert.True(writableParent.Shows("Error de permisos"), Player.Screen);
     }
 
     [Fact]
-    public void InstalledCompatibleVersion_Starts()
+    public void InstalledCompatibleVersion_Starts_AndTheLauncherQuitsWhileTheAppRuns()
     {
         using var launch = new Launch();
-        launch.Installed("1.0.0");
+        string folder = launch.Installed("1.0.0");
+        File.AppendAllText(Path.Combine(folder, "jallevia.x86_64"), "sleep 5\n");
         launch.Compatible("1.0.0");
         launch.Start();
 
+        Assert.True(launch.Shows("Iniciando Jallevia"), Player.Screen);
+        var clock = Stopwatch.StartNew();
         Assert.True(launch.Quits(), Player.Screen);
+        Assert.True(clock.Elapsed.TotalSeconds < 4, "the launcher waited for the app");
         Assert.True(launch.Showed("Comprobando versiones instaladas"));
-        Assert.True(launch.Showed("Iniciando Jallevia"));
-        Assert.Contains("Jallevia 1.0.0 started", launch.Log.ToString());
+        Assert.True(launch.Started("Jallevia 1.0.0 started"));
     }
 
     [Fact]
@@ -145,7 +208,7 @@ public class JobTests
         Assert.True(launch.Showed("Se está descargando una nueva versión de jallevia"));
         Assert.False(File.Exists(Path.Combine(folder, "old.txt")));
         Assert.Equal("1.1.0", PlayerPrefs.GetString("Installed_version"));
-        Assert.Contains("Jallevia 1.1.0 started", launch.Log.ToString());
+        Assert.True(launch.Started("Jallevia 1.1.0 started"));
 
         using var full = new Launch();
         full.Installed("1.0.0");
@@ -154,7 +217,24 @@ public class JobTests
         full.Start();
         Assert.True(full.Quits(), Player.Screen);
         Assert.True(full.Showed("No se dispone de espacio suficiente para hacer la actualización, se va a ejecutar la versión instalada..."));
-        Assert.Contains("Jallevia 1.0.0 started", full.Log.ToString());
+        Assert.True(full.Started("Jallevia 1.0.0 started"));
+
+        using var locked = new Launch();
+        string lockedFile = Path.Combine(locked.Installed("1.0.0"), "locked.txt");
+        File.WriteAllText(lockedFile, "");
+        Process.Start("chattr", new[] { "+i", lockedFile }).WaitForExit();
+        try
+        {
+            locked.Package("1.1.0");
+            locked.Compatible("1.0.0", "1.1.0");
+            locked.Start();
+            Assert.True(locked.Shows("Error borrando la instalación anterior"), Player.Screen);
+            Assert.Equal("1.0.0", PlayerPrefs.GetString("Installed_version"));
+        }
+        finally
+        {
+            Process.Start("chattr", new[] { "-i", lockedFile }).WaitForExit();
+        }
     }
 
     [Fact]
@@ -168,7 +248,7 @@ public class JobTests
             launch.Start();
             Assert.True(launch.Quits(), Player.Screen);
             Assert.True(launch.Showed(LaunchingOutdated));
-            Assert.Contains("Jallevia 1.0.0 started", launch.Log.ToString());
+            Assert.True(launch.Started("Jallevia 1.0.0 started"));
         }
 
         using (var launch = new Launch())
@@ -177,7 +257,7 @@ public class JobTests
             launch.Start();
             Assert.True(launch.Quits(), Player.Screen);
             Assert.True(launch.Showed(LaunchingOutdated));
-            Assert.Contains("Jallevia 1.0.0 started", launch.Log.ToString());
+            Assert.True(launch.Started("Jallevia 1.0.0 started"));
         }
 
         using (var launch = new Launch())
@@ -220,7 +300,7 @@ public class JobTests
             Player.Type("Select");
             Assert.True(launch.Quits(), Player.Screen);
             Assert.True(launch.Showed("Iniciando Allera"));
-            Assert.Contains("Allera 2.0.0 started", launch.Log.ToString());
+            Assert.True(launch.Started("Allera 2.0.0 started"));
             Assert.True(File.Exists(Path.Combine(launch.Home, "Allera", "allera.x86_64")));
         }
         finally

@@ -53,14 +53,15 @@ public sealed class Launch : IDisposable
     public string Temp => Path.Combine(Folder, "TMPDIR");
 
     /// <summary>
-    /// A package on the server: a folder with the app's stand-in script, which prints its version.
+    /// A package on the server: a folder with the app's stand-in script, which writes its version to a file,
+    /// since the launcher leaves it running with the launcher's own output.
     /// </summary>
     public string Package(string version, string variant = "b2c", string architecture = "Debian")
     {
         string app = variant == "b2b" ? "Allera" : "Jallevia";
         string folder = Path.Combine(ServerFolder, variant, architecture, version);
         Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, app.ToLower() + ".x86_64"), $"#!/bin/sh\necho \"{app} {version} started\"\n");
+        File.WriteAllText(Path.Combine(folder, app.ToLower() + ".x86_64"), $"#!/bin/sh\necho \"{app} {version} started\" >> \"$HOME/started\"\n");
         return folder;
     }
 
@@ -73,6 +74,16 @@ public sealed class Launch : IDisposable
         Directory.CreateDirectory(folder);
         using FileStream file = File.Create(Path.Combine(folder, version + ".zip"));
         file.SetLength(new DriveInfo("/").AvailableFreeSpace + 1);
+    }
+
+    /// <summary>
+    /// A package file that is no archive: unzipping it must fail.
+    /// </summary>
+    public void BrokenPackage(string version)
+    {
+        string folder = Path.Combine(ServerFolder, "b2c", "Debian");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, version + ".zip"), "not an archive");
     }
 
     public void Compatible(params string[] versions)
@@ -148,6 +159,22 @@ public sealed class Launch : IDisposable
     public bool Quits(int seconds = 30) => Until(() => _quit, seconds);
 
     public bool Showed(string text) => Screens.Any(screen => screen.Contains(text));
+
+    /// <summary>
+    /// Waits until the installed app has written that it started.
+    /// </summary>
+    public bool Started(string text, int seconds = 10)
+    {
+        string file = Path.Combine(Home, "started");
+        var clock = Stopwatch.StartNew();
+        while (!(File.Exists(file) && File.ReadAllText(file).Contains(text)))
+        {
+            if (clock.Elapsed.TotalSeconds > seconds) return false;
+            Thread.Sleep(50);
+        }
+
+        return true;
+    }
 
     public void Dispose()
     {

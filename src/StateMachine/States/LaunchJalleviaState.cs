@@ -32,15 +32,16 @@ namespace StateMachine.States
             }
 
             ExecuteProcessTerminal("chmod +x " + _installationDataModel.GetExecutableFullName());
-            ExecuteProcessTerminal("./" + _installationDataModel.GetExecutableFullName());
+            ExecuteProcessTerminal("./" + _installationDataModel.GetExecutableFullName(), false);
         }
         
         /// <summary>
         /// Ejecuta un comando en la terminal de linux
         /// </summary>
         /// <param name="argument">comando a ejecutar</param>
+        /// <param name="waitForExit">false lo lanza sin esperar a que termine ni leer su salida</param>
         /// <returns>string con el output de la terminal</returns>
-        private string ExecuteProcessTerminal(string argument)
+        private string ExecuteProcessTerminal(string argument, bool waitForExit = true)
         {
             try
             {
@@ -49,16 +50,17 @@ namespace StateMachine.States
                 {
                     FileName = "/bin/bash",
                     UseShellExecute = false,
-                    RedirectStandardError = true,
+                    RedirectStandardError = false,
                     RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
+                    RedirectStandardOutput = waitForExit,
                     CreateNoWindow = true,
                     Arguments = " -c \"" + argument + " \"",
                     WorkingDirectory = _installationDataModel.SelectedInstallationFolder
                 };
 
-                var proc = new Process {StartInfo = info};
+                using var proc = new Process {StartInfo = info};
                 proc.Start();
+                if (!waitForExit) return string.Empty;
                 var logwarn = proc.StandardOutput.ReadToEnd();
 
                 Debug.Log(logwarn);

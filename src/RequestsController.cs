@@ -58,11 +58,6 @@ public static class RequestsController
 		public bool useToken;
 	}
 
-	/// <summary>
-	/// The last request actually sent.
-	/// </summary>
-	private static RequestData _lastSendedRequest;
-
 	#endregion
 
 	#region Public
@@ -183,8 +178,6 @@ public static class RequestsController
 	{
 		UnityAction sendCallback = () =>
 		{
-			_lastSendedRequest = requestData;
-
 			// The callback runs only when OnResponseIsRecieved returns true, so not while a retry
 			// is pending.
 			requestData.request.SendWebRequest().completed += (async) =>

@@ -25,19 +25,10 @@ public class JobTests
             Assert.True(launch.Shows("Comprobando conexión"), Player.Screen);
         }
 
-        string settings = Path.Combine(AppContext.BaseDirectory, "Resources", "Settings", "BuildTargetSettings.json");
-        string b2c = File.ReadAllText(settings);
-        try
-        {
-            File.WriteAllText(settings, "{");
-            using var broken = new Launch();
-            broken.Start();
-            Assert.True(broken.Shows("Ha surgido un error vuelve a iniciar el launcher"), Player.Screen);
-        }
-        finally
-        {
-            File.WriteAllText(settings, b2c);
-        }
+        using var broken = new Launch();
+        broken.BuildSettings("{");
+        broken.Start();
+        Assert.True(broken.Shows("Ha surgido un error vuelve a iniciar el launcher"), Player.Screen);
     }
 
     [Fact]
@@ -286,26 +277,17 @@ public class JobTests
     [Fact]
     public void B2BBuild_InstallsAndStartsAllera()
     {
-        string settings = Path.Combine(AppContext.BaseDirectory, "Resources", "Settings", "BuildTargetSettings.json");
-        string b2c = File.ReadAllText(settings);
-        try
-        {
-            File.WriteAllText(settings, "{\"IsB2B\": true}");
-            using var launch = new Launch();
-            launch.Package("1.0.0");
-            launch.Package("2.0.0", "b2b");
-            launch.Start();
+        using var launch = new Launch();
+        launch.BuildSettings("{\"IsB2B\": true}");
+        launch.Package("1.0.0");
+        launch.Package("2.0.0", "b2b");
+        launch.Start();
 
-            Assert.True(launch.Shows("Folder=" + Path.Combine(launch.Home, "Allera")), Player.Screen);
-            Player.Type("Select");
-            Assert.True(launch.Quits(), Player.Screen);
-            Assert.True(launch.Showed("Iniciando Allera"));
-            Assert.True(launch.Started("Allera 2.0.0 started"));
-            Assert.True(File.Exists(Path.Combine(launch.Home, "Allera", "allera.x86_64")));
-        }
-        finally
-        {
-            File.WriteAllText(settings, b2c);
-        }
+        Assert.True(launch.Shows("Folder=" + Path.Combine(launch.Home, "Allera")), Player.Screen);
+        Player.Type("Select");
+        Assert.True(launch.Quits(), Player.Screen);
+        Assert.True(launch.Showed("Iniciando Allera"));
+        Assert.True(launch.Started("Allera 2.0.0 started"));
+        Assert.True(File.Exists(Path.Combine(launch.Home, "Allera", "allera.x86_64")));
     }
 }

@@ -22,7 +22,11 @@ public sealed class Launch : IDisposable
     private static readonly Lazy<bool> ServerStarted =
         new Lazy<bool>(() => { LauncherServer.Build(ServerFolder).StartAsync().Wait(); return true; });
 
+    private static readonly string BuildSettingsFile =
+        Path.Combine(AppContext.BaseDirectory, "Resources", "Settings", "BuildTargetSettings.json");
+
     private readonly TextWriter _error = Console.Error;
+    private string _buildSettings;
     private bool _quit;
     private readonly Dictionary<string, string> _environment = new Dictionary<string, string>();
     public readonly string Folder = Directory.CreateTempSubdirectory("launcher-test").FullName;
@@ -84,6 +88,15 @@ public sealed class Launch : IDisposable
         string folder = Path.Combine(ServerFolder, "b2c", "Debian");
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, version + ".zip"), "not an archive");
+    }
+
+    /// <summary>
+    /// Replaces Settings/BuildTargetSettings for this run; Dispose puts the build's own back.
+    /// </summary>
+    public void BuildSettings(string json)
+    {
+        _buildSettings ??= File.ReadAllText(BuildSettingsFile);
+        File.WriteAllText(BuildSettingsFile, json);
     }
 
     public void Compatible(params string[] versions)
@@ -178,6 +191,7 @@ public sealed class Launch : IDisposable
 
     public void Dispose()
     {
+        if (_buildSettings != null) File.WriteAllText(BuildSettingsFile, _buildSettings);
         Console.SetError(_error);
         foreach (KeyValuePair<string, string> variable in _environment)
             Environment.SetEnvironmentVariable(variable.Key, variable.Value);

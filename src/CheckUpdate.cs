@@ -43,10 +43,10 @@ public class CheckUpdate : MonoBehaviour
 			Debug.Log("File Size in MB: " + fileSize + "MB");
 		}
 
-		StartCoroutine(CheckEnoughtDiskSpace());
+		StartCoroutine(CheckEnoughDiskSpace());
 	}
 
-	private IEnumerator CheckEnoughtDiskSpace()
+	private IEnumerator CheckEnoughDiskSpace()
 	{
 		_allDrives = DriveInfo.GetDrives();
 

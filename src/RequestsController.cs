@@ -178,11 +178,11 @@ public static class RequestsController
 	{
 		UnityAction sendCallback = () =>
 		{
-			// The callback runs only when OnResponseIsRecieved returns true, so not while a retry
+			// The callback runs only when OnResponseIsReceived returns true, so not while a retry
 			// is pending.
 			requestData.request.SendWebRequest().completed += (async) =>
 			{
-				if (OnResponseIsRecieved(requestData))
+				if (OnResponseIsReceived(requestData))
 				{
 					requestData.callback?.Invoke(requestData.request);
 				}
@@ -210,13 +210,13 @@ public static class RequestsController
 	/// </summary>
 	/// <param name="requestData">Info of the request whose response arrived</param>
 	/// <returns></returns>
-	private static bool OnResponseIsRecieved(RequestData requestData)
+	private static bool OnResponseIsReceived(RequestData requestData)
 	{
 		UnityWebRequest request = requestData.request;
-		// removeFromQueue controls the callback, and ignoreAnyErorrOnQueue controls whether the
+		// removeFromQueue controls the callback, and ignoreAnyErrorOnQueue controls whether the
 		// queue advances.
 		bool removeFromQueue = true;
-		bool ignoreAnyErorrOnQueue = true;
+		bool ignoreAnyErrorOnQueue = true;
 
 		if (request.isHttpError || request.isNetworkError)
 		{
@@ -227,7 +227,7 @@ public static class RequestsController
 
 			if (request.isNetworkError)
 			{
-				ignoreAnyErorrOnQueue = false;
+				ignoreAnyErrorOnQueue = false;
 
 				// The count starts at 0, so with MAX_REQUEST_TRIES 5 there are six attempts and
 				// five 5-second waits before OnNetWorkError.
@@ -270,7 +270,7 @@ public static class RequestsController
 
 		// HTTP errors still advance the queue, but network errors never do: a retry keeps the
 		// head, and when retries run out the queue is already empty.
-		if (ignoreAnyErorrOnQueue && _isQueueMode)
+		if (ignoreAnyErrorOnQueue && _isQueueMode)
 		{
 			_requestsQueue.Dequeue();
 

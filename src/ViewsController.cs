@@ -41,7 +41,7 @@ public class ViewsController : MonoBehaviour
 		_notifier.OnGetAllHDDAvailableData += ShowSelectHDDToInstall;
 		_selectHddView.OnSelectHDDButtonPressed += UserSelectsInstallationFolder;
 		_notifier.OnShowRetryAdvice += ShowRetryAdvice;
-		_retryAdviceView.OnRetryPressed += RetryForEnoutghSpace;
+		_retryAdviceView.OnRetryPressed += RetryForEnoughSpace;
 		_notifier.OnDownloadStarts += ShowDownloadView;
 		_notifier.OnDownloadProgress += UpdateDownloadBar;
 		_notifier.OnDownloadFinished += DownloadFinished;
@@ -109,7 +109,7 @@ public class ViewsController : MonoBehaviour
 		_retryAdviceView.gameObject.SetActive(true);
 	}
 
-	private void RetryForEnoutghSpace(object sender, EventArgs e)
+	private void RetryForEnoughSpace(object sender, EventArgs e)
 	{
 		_notifier.UserClickedRetryForEnoughSpaceButton();
 	}

@@ -70,7 +70,7 @@ public class JobTests
 
         Assert.True(launch.Until(() => model.ServerVersion != null));
         Assert.Equal("1.10.0", model.ServerVersion);
-        Assert.Equal("http://localhost:5080/packages/b2c/Debian/1.10.0.zip", model.GetURLAdrress());
+        Assert.Equal("http://localhost:5080/packages/b2c/Debian/1.10.0.zip", model.GetURLAddress());
 
         using var failing = new Launch();
         failing.Start();

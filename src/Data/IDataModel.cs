@@ -12,7 +12,7 @@ namespace Data
         string DefaultInstallationFolder { get; }
         void SetSelectedOption(string selectedOption);
         long GetAvailableSpaceOfSelectedDrive();
-        string GetURLAdrress();
+        string GetURLAddress();
         void SetDownloadLength(long responseContentLength);
         long GetRemoteFileLength();
         long GetEstimatedNeededSpace();

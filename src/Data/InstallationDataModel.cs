@@ -30,7 +30,7 @@ namespace Data
             return drive.AvailableFreeSpace;
         }
 
-        public string GetURLAdrress()
+        public string GetURLAddress()
         {
             return DownloadAddress;
         }

@@ -6,12 +6,12 @@ namespace DefaultNamespace
     {
         public string Folder { get; }
         
-        public bool IsB2BLauncer { get; }
+        public bool IsB2BLauncher { get; }
 
-        public AvailableInstallationFolders(string folder, bool isB2BLauncer)
+        public AvailableInstallationFolders(string folder, bool isB2BLauncher)
         {
             Folder = folder;
-            IsB2BLauncer = isB2BLauncer;
+            IsB2BLauncher = isB2BLauncher;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Views
 		{
 			_inputField.text = availableInstallationFolders.Folder;
 			// This flag chooses the folder name that BuildPath appends.
-			_isB2b = availableInstallationFolders.IsB2BLauncer;
+			_isB2b = availableInstallationFolders.IsB2BLauncher;
 		}
 		
 		void Awake()

@@ -16,9 +16,9 @@ namespace Commands.Implementations
         {
             try
             {
-                ServiceController[] windowsSerices = ServiceController.GetServices();
+                ServiceController[] windowsServices = ServiceController.GetServices();
 
-                foreach (ServiceController windowsService in windowsSerices)
+                foreach (ServiceController windowsService in windowsServices)
                 {
                     if (windowsService.ServiceName.Contains(DEEP_FREEZE_SERVICE_NAME))
                     {

@@ -17,7 +17,7 @@ namespace Commands.Implementations
         /// <param name="driveSpaceNeeded">Espcaio necesario de la descarga</param>
         public void Execute(long driveSpace, long driveSpaceNeeded)
         {
-            if (HasEnoughtSpace(driveSpace, driveSpaceNeeded))
+            if (HasEnoughSpace(driveSpace, driveSpaceNeeded))
             {
                 OnSuccess?.Invoke(this, EventArgs.Empty);
                 return;
@@ -26,7 +26,7 @@ namespace Commands.Implementations
             OnError?.Invoke(this, new ErrorStateData("No hay suficiente espacio en el disco"));
         }
 
-        private bool HasEnoughtSpace(long driveSpace, long driveSpaceNeeded)
+        private bool HasEnoughSpace(long driveSpace, long driveSpaceNeeded)
         {
             if (driveSpace >= driveSpaceNeeded)
             {

@@ -24,7 +24,7 @@ namespace Commands.Implementations
         
         private void SendEvents(IInstallationCommandInputData inputData)
         {
-            if (InstallationFolderIsNoteSetted(inputData))
+            if (InstallationFolderIsNotSetted(inputData))
             {
                 return;
             }
@@ -37,7 +37,7 @@ namespace Commands.Implementations
             SendInstallationFolder(inputData);
         }
 
-        private bool InstallationFolderIsNoteSetted(IInstallationCommandInputData inputData)
+        private bool InstallationFolderIsNotSetted(IInstallationCommandInputData inputData)
         {
             if (string.IsNullOrEmpty(inputData.InstallationFolder) ||
                 inputData.InstallationFolder.Equals(DefaultNamespace.Constants.NOT_SETTED))

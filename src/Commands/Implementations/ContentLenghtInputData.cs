@@ -4,11 +4,11 @@ namespace Commands.Implementations
 {
     public class ContentLenghtInputData : EventArgs
     {
-        public long ContentLenght;
+        public long ContentLength;
 
         public ContentLenghtInputData(long contentLength)
         {
-            ContentLenght = contentLength;
+            ContentLength = contentLength;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Commands.Implementations
         public void Execute(InstallationOutputData installationOutputData)
         {
             _installationOutputData = installationOutputData;
-            if (!DeletePreviousInstallationFolder() || !UzipApplication()) return;
+            if (!DeletePreviousInstallationFolder() || !UnzipApplication()) return;
             SetPersistanceOptions();
             DeleteTempFolder();
         }
@@ -38,7 +38,7 @@ namespace Commands.Implementations
             catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.DELETE_PREVIOUS_INSTALLATION_ERROR)); return false; }
         }
 
-        private bool UzipApplication()
+        private bool UnzipApplication()
         {
             try { ZipFile.ExtractToDirectory(_installationOutputData.DownloadedFileAddress, _installationOutputData.SelectedInstallationFolder); return true; }
             catch (Exception) { OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.UNZIP_ERROR)); return false; }

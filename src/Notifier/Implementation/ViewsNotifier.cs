@@ -213,7 +213,7 @@ namespace Notifier.Implementation
         /// </summary>
         /// <param name="sender">Sender</param>
         /// <param name="eventArgs">Args del mensaje</param>
-        public void DownloadFinised(object sender, EventArgs eventArgs)
+        public void DownloadFinished(object sender, EventArgs eventArgs)
         {
             OnDownloadFinished?.Invoke(this, eventArgs);
         }

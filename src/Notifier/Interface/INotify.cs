@@ -22,6 +22,6 @@ namespace Notifier.Interface
         void DeepFreezeViewContinue();
         void UserClickedRetryForEnoughSpaceButton();
         void UpdateDownloadProgress(object sender, EventArgs progressBarEventData);
-        void DownloadFinised(object sender, EventArgs eventArgs);
+        void DownloadFinished(object sender, EventArgs eventArgs);
     }
 }

@@ -66,9 +66,9 @@ namespace StateMachine.Implementations
             _notifier.UpdateDownloadProgress(this, progressBarEventData);
         }
 
-        public void DownloadFinised()
+        public void DownloadFinished()
         {
-            _notifier.DownloadFinised(this, EventArgs.Empty);
+            _notifier.DownloadFinished(this, EventArgs.Empty);
         }
     }
 }

@@ -23,24 +23,24 @@ namespace StateMachine.States
         {
             this._getRemoteFileSize.OnSuccess += this.RemoteFileSizeGetted;
             this._getRemoteFileSize.OnError += this.RemoteFileSizeError;
-            this._getRemoteFileSize.Execute(this._installationDataModel.GetURLAdrress());
+            this._getRemoteFileSize.Execute(this._installationDataModel.GetURLAddress());
         }
 
         private void RemoteFileSizeGetted(System.Object sender, System.EventArgs eventArgs)
         {
             ContentLenghtInputData contentLenghtInputData = (ContentLenghtInputData)eventArgs;
-            _installationDataModel.SetDownloadLength(contentLenghtInputData.ContentLenght);
+            _installationDataModel.SetDownloadLength(contentLenghtInputData.ContentLength);
             this._getRemoteFileSize.OnSuccess -= this.RemoteFileSizeGetted;
             this._getRemoteFileSize.OnError -= this.RemoteFileSizeError;
             this._checkEnoughDiskSpaceCommand = new CheckEnoughDiskSpaceCommand();
-            this._checkEnoughDiskSpaceCommand.OnSuccess += this.EnougthSpaceToContinue;
+            this._checkEnoughDiskSpaceCommand.OnSuccess += this.EnoughSpaceToContinue;
             this._checkEnoughDiskSpaceCommand.OnError += this.NotEnoughSpace;
             this._checkEnoughDiskSpaceCommand.Execute(this._installationDataModel.GetAvailableSpaceOfSelectedDrive(), this._installationDataModel.GetEstimatedNeededSpace());
         }
 
-        private void EnougthSpaceToContinue(System.Object sender, System.EventArgs eventArgs)
+        private void EnoughSpaceToContinue(System.Object sender, System.EventArgs eventArgs)
         {
-            this._checkEnoughDiskSpaceCommand.OnSuccess -= this.EnougthSpaceToContinue;
+            this._checkEnoughDiskSpaceCommand.OnSuccess -= this.EnoughSpaceToContinue;
             this._checkEnoughDiskSpaceCommand.OnError -= this.NotEnoughSpace;
             this._checkSelectedPathPermissions = new CheckSelectedPathPermissions();
             this._checkSelectedPathPermissions.OnSuccess += this.CheckSelectedPathPermissionsSuccess;
@@ -50,7 +50,7 @@ namespace StateMachine.States
 
         private void NotEnoughSpace(System.Object sender, EventArgs eventArgs)
         {
-            this._checkEnoughDiskSpaceCommand.OnSuccess -= this.EnougthSpaceToContinue;
+            this._checkEnoughDiskSpaceCommand.OnSuccess -= this.EnoughSpaceToContinue;
             this._checkEnoughDiskSpaceCommand.OnError -= this.NotEnoughSpace;
             StateMachine.Implementations.JalleviaLauncherStateMachine.Instance.CleanSpaceRetryCounter++;
             if (this.ExitIfMaxRetriesReached())

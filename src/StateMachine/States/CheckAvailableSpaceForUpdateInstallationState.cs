@@ -21,7 +21,7 @@ namespace StateMachine.States
         {
             this._getRemoteFileSize.OnSuccess += this.RemoteFileSizeGetted;
             this._getRemoteFileSize.OnError += this.RemoteFileSizeError;
-            this._getRemoteFileSize.Execute(this._installationDataModel.GetURLAdrress());
+            this._getRemoteFileSize.Execute(this._installationDataModel.GetURLAddress());
         }
 
         private void RemoteFileSizeError(System.Object sender, EventArgs eventErrorData)
@@ -35,7 +35,7 @@ namespace StateMachine.States
         {
             this._getRemoteFileSize.OnSuccess -= this.RemoteFileSizeGetted;
             this._getRemoteFileSize.OnError -= this.RemoteFileSizeError;
-            _installationDataModel.SetDownloadLength(((ContentLenghtInputData) eventArgs).ContentLenght);
+            _installationDataModel.SetDownloadLength(((ContentLenghtInputData) eventArgs).ContentLength);
             this._checkEnoughDiskSpaceCommand = new CheckEnoughDiskSpaceCommand();
             this._checkEnoughDiskSpaceCommand.OnSuccess += this.DownloadApplication;
             this._checkEnoughDiskSpaceCommand.OnError += this.NotEnoughDiskSpace;

@@ -35,7 +35,7 @@ namespace StateMachine.States
         {
             this._createDirectoryCommand.OnSuccess -= this.DirectoryCreated;
             this._createDirectoryCommand.OnError -= this.ErrorCreatingDirectory;
-            this.DownLoadFile();
+            this.DownloadFile();
         }
 
         private void ErrorCreatingDirectory(System.Object sender, EventArgs eventErrorArgs)
@@ -45,7 +45,7 @@ namespace StateMachine.States
             this.NextState(new GeneralErroState(_installationDataModel), eventErrorArgs);
         }
 
-        private void DownLoadFile()
+        private void DownloadFile()
         {
             this._downloadFileCommand = new DownloadFileCommand();
             this._downloadFileCommand.OnError += this.ErrorDownloading;
@@ -59,7 +59,7 @@ namespace StateMachine.States
             _installationDataModel.TempFolder = System.IO.Path.GetTempPath();
 
             return new DownloadOutputData(
-                _installationDataModel.GetURLAdrress(),
+                _installationDataModel.GetURLAddress(),
                 _installationDataModel.GetDownloadedFileAddress(),
                 _installationDataModel.TempFolder
             );
@@ -70,7 +70,7 @@ namespace StateMachine.States
             this._downloadFileCommand.OnError -= this.ErrorDownloading;
             this._downloadFileCommand.OnSuccess -= this.FileCompleteDownloaded;
             this._downloadFileCommand.OnDownloadingActive -= this.DownloadProgress;
-            StateMachine.Implementations.JalleviaLauncherStateMachine.Instance.DownloadFinised();
+            StateMachine.Implementations.JalleviaLauncherStateMachine.Instance.DownloadFinished();
             this.NextState(new InstallApplicationState(_installationDataModel), EventArgs.Empty);
         }
 

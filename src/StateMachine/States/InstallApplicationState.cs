@@ -18,11 +18,11 @@ namespace StateMachine.States
         {
             _installApplicationCommand = new InstallApplicationCommand();
             _installApplicationCommand.OnSuccess += InstallSuccessfullyCompleted;
-            _installApplicationCommand.OnError += ErrorInstallingAppplication;
-            _installApplicationCommand.Execute(GetInstallationOutPutData());
+            _installApplicationCommand.OnError += ErrorInstallingApplication;
+            _installApplicationCommand.Execute(GetInstallationOutputData());
         }
 
-        private InstallationOutputData GetInstallationOutPutData()
+        private InstallationOutputData GetInstallationOutputData()
         {
             return new InstallationOutputData(_installationDataModel.GetArchitectureFolder(),
                                               _installationDataModel.GetDownloadedFileAddress(),
@@ -35,17 +35,17 @@ namespace StateMachine.States
         private void InstallSuccessfullyCompleted(object sender, EventArgs eventArgs)
         {
             _installApplicationCommand.OnSuccess -= InstallSuccessfullyCompleted;
-            _installApplicationCommand.OnError -= ErrorInstallingAppplication;
+            _installApplicationCommand.OnError -= ErrorInstallingApplication;
             
             string textInfo = _installationDataModel.IsB2B ? "Iniciando Allera" : "Iniciando Jallevia";
 
             NextState(new LaunchJalleviaState(_installationDataModel), new InfoTextData(textInfo));
         }
 
-        private void ErrorInstallingAppplication(object sender, EventArgs eventErrorArgs)
+        private void ErrorInstallingApplication(object sender, EventArgs eventErrorArgs)
         {
             _installApplicationCommand.OnSuccess -= InstallSuccessfullyCompleted;
-            _installApplicationCommand.OnError -= ErrorInstallingAppplication;
+            _installApplicationCommand.OnError -= ErrorInstallingApplication;
             NextState(new GeneralErroState(_installationDataModel), eventErrorArgs);
         }
     }

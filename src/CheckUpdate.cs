@@ -79,10 +79,10 @@ public class CheckUpdate : MonoBehaviour
 			webRequest.downloadHandler = new DownloadHandlerFile(SavePath);
 
 			// Request and wait for the desired page.
-			var webrequest = webRequest.SendWebRequest();
+			var asyncOperation = webRequest.SendWebRequest();
 			// Waits for the progress loop to end, so the error check below runs only after the
 			// request has finished.
-			yield return StartCoroutine(DownloadProgress(webrequest));
+			yield return StartCoroutine(DownloadProgress(asyncOperation));
 			if (webRequest.isNetworkError || webRequest.isHttpError)
 			{
 				Debug.LogError(webRequest.error);

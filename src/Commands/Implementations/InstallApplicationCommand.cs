@@ -20,7 +20,7 @@ namespace Commands.Implementations
             _installationOutputData = installationOutputData;
             if (!DeletePreviousInstallationFolder() || !UnzipApplication()) return;
             SetPersistanceOptions();
-            DeleteTempFolder();
+            DeleteTempFile();
         }
 
 
@@ -56,7 +56,7 @@ namespace Commands.Implementations
             playerPrefPersistance.Save(installedVersion);
         }
 
-        private void DeleteTempFolder()
+        private void DeleteTempFile()
         {
             try
             {

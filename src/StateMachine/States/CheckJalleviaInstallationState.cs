@@ -29,9 +29,9 @@ namespace StateMachine.States
         private InstallationCommandInputData GetInstallationCommandData()
         {
             PlayerPrefsPersistanceService playerPrefsPersistanceService = new PlayerPrefsPersistanceService();
-            string b2bRegisteredPath = playerPrefsPersistanceService.Get(new PersistanceInputData(Constants.INSTALLATION_FOLDER_KEY, Constants.NOT_SETTED)).Value;
+            string registeredPath = playerPrefsPersistanceService.Get(new PersistanceInputData(Constants.INSTALLATION_FOLDER_KEY, Constants.NOT_SETTED)).Value;
 
-            return new InstallationCommandInputData(_installationDataModel.GetArchitectureFolder(), b2bRegisteredPath);
+            return new InstallationCommandInputData(_installationDataModel.GetArchitectureFolder(), registeredPath);
         }
 
         private void JalleviaInstalled(System.Object sender, EventArgs eventArgs)

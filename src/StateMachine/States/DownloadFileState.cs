@@ -15,7 +15,7 @@ namespace StateMachine.States
     public class DownloadFileState : AbstractBaseState
     {
         private DownloadOutputData _downloadOutputData;
-        private ICommand<string> _createDirectoryCommand;
+        private ICommand<string> _deleteTempFileCommand;
         private IDownloadCommand _downloadFileCommand;
 
         public DownloadFileState(IDataModel installationDataModel) : base(installationDataModel)
@@ -25,23 +25,23 @@ namespace StateMachine.States
 
         public override void Enter()
         {
-            this._createDirectoryCommand = new DeleteTempFileCommand();
-            this._createDirectoryCommand.OnSuccess += this.DirectoryCreated;
-            this._createDirectoryCommand.OnError += this.ErrorCreatingDirectory;
-            this._createDirectoryCommand.Execute(this._downloadOutputData.FileAddress);
+            this._deleteTempFileCommand = new DeleteTempFileCommand();
+            this._deleteTempFileCommand.OnSuccess += this.TempFileDeleted;
+            this._deleteTempFileCommand.OnError += this.ErrorDeletingTempFile;
+            this._deleteTempFileCommand.Execute(this._downloadOutputData.FileAddress);
         }
 
-        private void DirectoryCreated(System.Object sender, EventArgs eventArgs)
+        private void TempFileDeleted(System.Object sender, EventArgs eventArgs)
         {
-            this._createDirectoryCommand.OnSuccess -= this.DirectoryCreated;
-            this._createDirectoryCommand.OnError -= this.ErrorCreatingDirectory;
+            this._deleteTempFileCommand.OnSuccess -= this.TempFileDeleted;
+            this._deleteTempFileCommand.OnError -= this.ErrorDeletingTempFile;
             this.DownloadFile();
         }
 
-        private void ErrorCreatingDirectory(System.Object sender, EventArgs eventErrorArgs)
+        private void ErrorDeletingTempFile(System.Object sender, EventArgs eventErrorArgs)
         {
-            this._createDirectoryCommand.OnSuccess -= this.DirectoryCreated;
-            this._createDirectoryCommand.OnError -= this.ErrorCreatingDirectory;
+            this._deleteTempFileCommand.OnSuccess -= this.TempFileDeleted;
+            this._deleteTempFileCommand.OnError -= this.ErrorDeletingTempFile;
             this.NextState(new GeneralErroState(_installationDataModel), eventErrorArgs);
         }
 

@@ -61,13 +61,13 @@ namespace StateMachine.States
                 using var proc = new Process {StartInfo = info};
                 proc.Start();
                 if (!waitForExit) return string.Empty;
-                var logwarn = proc.StandardOutput.ReadToEnd();
+                var output = proc.StandardOutput.ReadToEnd();
 
-                Debug.Log(logwarn);
+                Debug.Log(output);
 
                 proc.WaitForExit();
                 Debug.Log("============== End ===============");
-                return logwarn;
+                return output;
             }
             catch(System.Exception e)
             {

@@ -35,11 +35,11 @@ public class CheckUpdate : MonoBehaviour
 		yield return req;
 		using (WebResponse resp = req.GetResponse())
 		{
-			var ContentLength = resp.Headers.Get("Content-Length");
+			var contentLength = resp.Headers.Get("Content-Length");
 			// Content-Length is in bytes and is shown in MB to two decimals; for example 52428800
 			// bytes gives 50 MB.
-			var fileSize = Math.Round((Convert.ToDouble(ContentLength) / 1024.0) / 1024.0, 2);
-			Debug.Log("File Size: " + ContentLength);
+			var fileSize = Math.Round((Convert.ToDouble(contentLength) / 1024.0) / 1024.0, 2);
+			Debug.Log("File Size: " + contentLength);
 			Debug.Log("File Size in MB: " + fileSize + "MB");
 		}
 
@@ -75,8 +75,8 @@ public class CheckUpdate : MonoBehaviour
 		using (var webRequest =
 			new UnityWebRequest("https://downloads.example/1582014805/x64.zip", "GET"))
 		{
-			var SavePath = Path.Combine(@"D:\\", "jallevia.zip");
-			webRequest.downloadHandler = new DownloadHandlerFile(SavePath);
+			var savePath = Path.Combine(@"D:\\", "jallevia.zip");
+			webRequest.downloadHandler = new DownloadHandlerFile(savePath);
 
 			// Request and wait for the desired page.
 			var asyncOperation = webRequest.SendWebRequest();
@@ -89,7 +89,7 @@ public class CheckUpdate : MonoBehaviour
 			}
 			else
 			{
-				Debug.Log("File successfully downloaded and saved to " + SavePath);
+				Debug.Log("File successfully downloaded and saved to " + savePath);
 				Unzip();
 			}
 		}

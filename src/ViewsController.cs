@@ -73,7 +73,7 @@ public class ViewsController : MonoBehaviour
 		// behind the error view.
 		_NonErrorParentView.gameObject.SetActive(false);
 		Data.ErrorStateData errordata = (Data.ErrorStateData) eventErrorData;
-		_errorView.SetErrorText(errordata._errorText);
+		_errorView.SetErrorText(errordata.ErrorText);
 		_errorView.gameObject.SetActive(true);
 	}
 

@@ -4,11 +4,11 @@ namespace Data
 {
     public class ErrorStateData : EventArgs
     {
-        public string _errorText { get; }
+        public string ErrorText { get; }
 
         public ErrorStateData(string errorText)
         {
-            _errorText = errorText;
+            ErrorText = errorText;
         }
     }
 }

@@ -47,13 +47,13 @@ namespace Views
 			string fullPath = path;
 			// DirectoryInfo.Name is the last segment of the path.
 			string directoryName = new System.IO.DirectoryInfo(path).Name;
-			string InstallationPath = _isB2b ? "Allera" : "Jallevia";
+			string installationFolder = _isB2b ? "Allera" : "Jallevia";
 
 			// A case-sensitive substring test: "D:\Apps" becomes "D:\Apps\Jallevia", while
 			// "D:\MyJallevia" is kept as it is.
-			if (!directoryName.Contains(InstallationPath))
+			if (!directoryName.Contains(installationFolder))
 			{
-				fullPath += System.IO.Path.DirectorySeparatorChar + InstallationPath;
+				fullPath += System.IO.Path.DirectorySeparatorChar + installationFolder;
 			}
 
 			return fullPath;

@@ -54,9 +54,9 @@ namespace Commands.Implementations
             return false;
         }
 
-        private bool InstalledVersionIsCompatible(string[] _compatibleVersions, string installedVersion)
+        private bool InstalledVersionIsCompatible(string[] compatibleVersions, string installedVersion)
         {
-            if (_compatibleVersions.Contains(installedVersion)) return true;
+            if (compatibleVersions.Contains(installedVersion)) return true;
 
             return false;
         }

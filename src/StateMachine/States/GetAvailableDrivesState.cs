@@ -10,19 +10,19 @@ namespace StateMachine.States
 
     public class GetAvailableDrivesState : AbstractBaseState
     {
-        private readonly IDriveFeatures CheckHDDAvailables;
+        private readonly IDriveFeatures _checkHDDAvailables;
 
         public GetAvailableDrivesState(IDataModel installationDataModel) : base(installationDataModel)
         {
-            this.CheckHDDAvailables = new CheckHDDAvailablesCommand();
+            this._checkHDDAvailables = new CheckHDDAvailablesCommand();
         }
 
         public override void Enter()
         {
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation += this.HDDDataGettedForUpdate;
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForFreshInstallation += this.HDDDataGettedForFreshInstall;
-            this.CheckHDDAvailables.OnError += this.HDDDataEndedWithError;
-            this.CheckHDDAvailables.Execute(_installationDataModel.IsFreshInstall);
+            this._checkHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation += this.HDDDataGettedForUpdate;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForFreshInstallation += this.HDDDataGettedForFreshInstall;
+            this._checkHDDAvailables.OnError += this.HDDDataEndedWithError;
+            this._checkHDDAvailables.Execute(_installationDataModel.IsFreshInstall);
         }
 
         private IDrivesInfo GetDrivesInfo()
@@ -43,9 +43,9 @@ namespace StateMachine.States
 
         private void HDDDataGettedForUpdate(System.Object sender, EventArgs eventArgs)
         {
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation -= this.HDDDataGettedForUpdate;
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForFreshInstallation -= this.HDDDataGettedForFreshInstall;
-            this.CheckHDDAvailables.OnError -= this.HDDDataEndedWithError;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation -= this.HDDDataGettedForUpdate;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForFreshInstallation -= this.HDDDataGettedForFreshInstall;
+            this._checkHDDAvailables.OnError -= this.HDDDataEndedWithError;
             this._installationDataModel.SetDefaultInstallationPath();
 
             if (this._installationDataModel.IsDeepFreezeRunning)
@@ -61,17 +61,17 @@ namespace StateMachine.States
 
         private void HDDDataEndedWithError(System.Object sender, EventArgs errorEventArgs)
         {
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation -= this.HDDDataGettedForUpdate;
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForFreshInstallation -= this.HDDDataGettedForFreshInstall;
-            this.CheckHDDAvailables.OnError -= this.HDDDataEndedWithError;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation -= this.HDDDataGettedForUpdate;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForFreshInstallation -= this.HDDDataGettedForFreshInstall;
+            this._checkHDDAvailables.OnError -= this.HDDDataEndedWithError;
             this.NextState(new GeneralErroState(_installationDataModel), errorEventArgs);
         }
 
         private void HDDDataGettedForFreshInstall(System.Object sender, EventArgs eventArgs)
         {
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation -= this.HDDDataGettedForUpdate;
-            this.CheckHDDAvailables.OnGetDrivesFeaturesForFreshInstallation -= this.HDDDataGettedForFreshInstall;
-            this.CheckHDDAvailables.OnError -= this.HDDDataEndedWithError;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForUpdateInstallation -= this.HDDDataGettedForUpdate;
+            this._checkHDDAvailables.OnGetDrivesFeaturesForFreshInstallation -= this.HDDDataGettedForFreshInstall;
+            this._checkHDDAvailables.OnError -= this.HDDDataEndedWithError;
             this._installationDataModel.SetDefaultInstallationPath();
 
             AvailableInstallationFolders availableInstallationFolders =

@@ -78,7 +78,7 @@ namespace StateMachine.States
         {
             _checkDeepFreezeCommand.OnSuccess -= CheckDeepFreezeCommandOnSuccess;
             _checkDeepFreezeCommand.OnError -= CheckDeepFreezeCommandOnError;
-            Debug.LogError(((ErrorStateData)e)._errorText);
+            Debug.LogError(((ErrorStateData)e).ErrorText);
             NextState(new GeneralErroState(_installationDataModel), e);
         }
 

@@ -64,7 +64,7 @@ namespace Data
 
         public void SetDefaultInstallationPath()
         {
-            string folder = IsB2B ? "Allera" : "Jallevia";
+            string folder = IsB2B ? Utils.TextConstants.INSTALLATION_FOLDER_B2B : Utils.TextConstants.INSTALLATION_FOLDER_B2C;
             DefaultInstallationFolder = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) +
                         Path.DirectorySeparatorChar + folder;
         }
@@ -72,7 +72,7 @@ namespace Data
 
         public string GetDownloadedFileAddress()
         {
-            return TempFolder + "jallevia.zip";
+            return TempFolder + Utils.TextConstants.ZIP_FILE;
         }
 
         public string GetArchitectureFolder()
@@ -93,7 +93,7 @@ namespace Data
         public string GetExecutableFullName()
         {
             string name = IsB2B ? "\\allera" : "\\jallevia";
-            string extension = SystemInfo.operatingSystemFamily ==  OperatingSystemFamily.Windows ? ".exe" : ".x86_64";
+            string extension = SystemInfo.operatingSystemFamily ==  OperatingSystemFamily.Windows ? Utils.TextConstants.EXECUTABLE_EXTENSION_WINDOWS : Utils.TextConstants.EXECUTABLE_EXTENSION_LINUX;
             return name + extension;
         }
     }

@@ -47,7 +47,7 @@ namespace Views
 			string fullPath = path;
 			// DirectoryInfo.Name is the last segment of the path.
 			string directoryName = new System.IO.DirectoryInfo(path).Name;
-			string installationFolder = _isB2b ? "Allera" : "Jallevia";
+			string installationFolder = _isB2b ? Utils.TextConstants.INSTALLATION_FOLDER_B2B : Utils.TextConstants.INSTALLATION_FOLDER_B2C;
 
 			// A case-sensitive substring test: "D:\Apps" becomes "D:\Apps\Jallevia", while
 			// "D:\MyJallevia" is kept as it is.

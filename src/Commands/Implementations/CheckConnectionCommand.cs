@@ -46,7 +46,7 @@ namespace Commands.Implementations
                 return;
             }
             
-            OnError?.Invoke(this, new ErrorStateData("No hay conexión a internet"));
+            OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.NO_CONNECTION_ERROR_TEXT));
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Commands.Implementations
                 return;
             }
             
-            OnError?.Invoke(this, new ErrorStateData("No hay suficiente espacio en el disco"));
+            OnError?.Invoke(this, new ErrorStateData(Utils.TextConstants.NOT_ENOUGH_SPACE_ERROR));
         }
 
         private bool HasEnoughSpace(long driveSpace, long driveSpaceNeeded)

@@ -19,7 +19,7 @@ namespace Services.Implementation
                                                       {
                                                           if (response.isNetworkError || response.isHttpError)
                                                           {
-                                                              ErrorStateData errorStateData = new ErrorStateData("Error getting compatible versions");
+                                                              ErrorStateData errorStateData = new ErrorStateData(Utils.TextConstants.ERROR_GETTING_COMPATIBLE_VERSION);
                                                               OnError?.Invoke(this, errorStateData);
                                                               return;
                                                           }

@@ -67,7 +67,7 @@ namespace StateMachine.States
             {
                 NextState(new GeneralErroState(_installationDataModel),
                     new ErrorStateData(
-                        "Contacta con un administrador para liberar espacio y vuelve a intentarlo"));
+                        Utils.TextConstants.MAX_RETRIES_ERROR));
                 return true;
             }
 
@@ -92,7 +92,7 @@ namespace StateMachine.States
         {
             this._checkSelectedPathPermissions.OnSuccess -= this.CheckSelectedPathPermissionsSuccess;
             this._checkSelectedPathPermissions.OnError -= this.CheckSelectedPathPermissionsError;
-            this.NextState(new GeneralErroState(_installationDataModel), new ErrorStateData("Error de permisos"));
+            this.NextState(new GeneralErroState(_installationDataModel), new ErrorStateData(Utils.TextConstants.PERMISSIONS_ERROR));
         }
     }
 }

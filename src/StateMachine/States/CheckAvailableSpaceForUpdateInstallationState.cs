@@ -46,14 +46,14 @@ namespace StateMachine.States
         {
             this._checkEnoughDiskSpaceCommand.OnSuccess -= this.DownloadApplication;
             this._checkEnoughDiskSpaceCommand.OnError -= this.NotEnoughDiskSpace;
-            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData("No se dispone de espacio suficiente para hacer la actualización, se va a ejecutar la versión instalada..."));
+            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData(Utils.TextConstants.NOT_ENOUGH_SPACE_FOR_UPDATE_LAUNCH_OUTDATED_APP));
         }
 
         private void DownloadApplication(System.Object sender, EventArgs e)
         {
             this._checkEnoughDiskSpaceCommand.OnSuccess -= this.DownloadApplication;
             this._checkEnoughDiskSpaceCommand.OnError -= this.NotEnoughDiskSpace;
-            this.NextState(new DownloadFileState(_installationDataModel), new InfoTextData("Se está descargando una nueva versión de jallevia"));
+            this.NextState(new DownloadFileState(_installationDataModel), new InfoTextData(Utils.TextConstants.NEW_VERSION_DOWNLOADING));
         }
     }
 }

@@ -67,7 +67,7 @@ namespace StateMachine.States
         {
             this._checkCompatibleVersionsCommand.OnSuccess -= this.CompatibleVersionsGetted;
             this._checkCompatibleVersionsCommand.OnError -= this.ErrorGettingCompatibleVersions;
-            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData("No se ha podido comprobar la última versión de la aplicación, se va a ejecutar la versión instalada..."));
+            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData(Utils.TextConstants.ERROR_GETTING_LATEST_VERSION_LAUNCH_OUTDATED_APP));
         }
         
         private void RemoteVersionIsIncompatible(System.Object sender, EventArgs eventErrorArgs)
@@ -76,7 +76,7 @@ namespace StateMachine.States
             this._evaluateVersions.OnInstalledVersionCompatible -= this.InstalledVersionIsCompatible;
             this._evaluateVersions.OnRemoteVersionIncompatible -= this.RemoteVersionIsIncompatible;
             this._evaluateVersions.OnError -= this.VersionsAreIncompatible;
-            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData("No se ha podido comprobar la última versión de la aplicación, se va a ejecutar la versión instalada..."));
+            this.NextState(new LaunchOutdatedVersionState(_installationDataModel), new InfoTextData(Utils.TextConstants.ERROR_GETTING_LATEST_VERSION_LAUNCH_OUTDATED_APP));
         }
 
         private void RemoteVersionIsCompatible(System.Object sender, EventArgs eventArgs)
@@ -92,7 +92,7 @@ namespace StateMachine.States
             this._evaluateVersions.OnRemoteVersionCompatible -= this.RemoteVersionIsCompatible;
             this._evaluateVersions.OnInstalledVersionCompatible -= this.InstalledVersionIsCompatible;
             this._evaluateVersions.OnError -= this.VersionsAreIncompatible;
-            string infoText = _installationDataModel.IsB2B ? "Iniciando Allera" : "Iniciando Jallevia";
+            string infoText = _installationDataModel.IsB2B ? Utils.TextConstants.EXECUTING_JALLEVIA_INFO_TEXT_B2B : Utils.TextConstants.EXECUTING_JALLEVIA_INFO_TEXT_B2C;
             this.NextState(new LaunchJalleviaState(_installationDataModel), new InfoTextData(infoText));
         }
 

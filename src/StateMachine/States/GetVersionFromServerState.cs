@@ -28,7 +28,7 @@ namespace StateMachine.States
             _getLastVersionFromServerCommand.OnSuccess -= LastVersionGettedFromServer;
             _getLastVersionFromServerCommand.OnError -= ErrorGettingLastVersionFromServer;
             SaveServerData((ServerVersionData)data);
-            NextState(new CheckJalleviaInstallationState(_installationDataModel), new InfoTextData("Comprobando versiones instaladas"));
+            NextState(new CheckJalleviaInstallationState(_installationDataModel), new InfoTextData(Utils.TextConstants.CHECKING_INSTALLATIONS_INFO_TEXT));
         }
 
         private void SaveServerData(ServerVersionData serverVersionData)

@@ -70,7 +70,7 @@ namespace StateMachine.States
             }
             else
             {
-                NextState(new CheckConnectionState(_installationDataModel), new InfoTextData("Comprobando conexión"));
+                NextState(new CheckConnectionState(_installationDataModel), new InfoTextData(Utils.TextConstants.INFO_TEXT));
             }
         }
 
@@ -88,7 +88,7 @@ namespace StateMachine.States
             _checkDeepFreezeCommand.OnError -= CheckDeepFreezeCommandOnError;
             CheckDeepFreezeData deepFreezeData = (CheckDeepFreezeData) e;
             _installationDataModel.IsDeepFreezeRunning = deepFreezeData.IsDeepFreezeRunning;
-            NextState(new CheckConnectionState(_installationDataModel), new InfoTextData("Comprobando conexión"));
+            NextState(new CheckConnectionState(_installationDataModel), new InfoTextData(Utils.TextConstants.INFO_TEXT));
         }
     }
 }

@@ -37,7 +37,7 @@ namespace StateMachine.States
             _installApplicationCommand.OnSuccess -= InstallSuccessfullyCompleted;
             _installApplicationCommand.OnError -= ErrorInstallingApplication;
             
-            string textInfo = _installationDataModel.IsB2B ? "Iniciando Allera" : "Iniciando Jallevia";
+            string textInfo = _installationDataModel.IsB2B ? Utils.TextConstants.EXECUTING_JALLEVIA_INFO_TEXT_B2B : Utils.TextConstants.EXECUTING_JALLEVIA_INFO_TEXT_B2C;
 
             NextState(new LaunchJalleviaState(_installationDataModel), new InfoTextData(textInfo));
         }

@@ -23,7 +23,7 @@ namespace StateMachine.States
             SelectedHddOptionInputData selectedHdd = (SelectedHddOptionInputData) selectedOption;
             _installationDataModel.SetSelectedOption(selectedHdd.SelectedHDDOption);
             NextState(new CheckAvailableSpaceForFreshInstallState(_installationDataModel),
-            new InfoTextData("Comprobando requisitos"));
+            new InfoTextData(Utils.TextConstants.CHECKING_REQUIREMENTS_INFO_TEXT));
         }
     }
 }

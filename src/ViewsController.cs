@@ -98,8 +98,7 @@ public class ViewsController : MonoBehaviour
 		// InfoTextData.
 		if (e is Data.InfoTextData text)
 		{
-			string message = text.TextToShow;
-			_downloadingView.SetMessageText(message);
+			_downloadingView.SetMessageText(text.TextToShow);
 		}
 	}
 

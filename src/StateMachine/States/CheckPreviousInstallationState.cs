@@ -59,8 +59,7 @@ namespace StateMachine.States
         private string GetInstalledVersion()
         {
             var playerPrefsPersistanceService = new PlayerPrefsPersistanceService();
-            var installedVersion = playerPrefsPersistanceService.Get(new PersistanceInputData(Constants.INSTALLED_VERSION, null)).Value;
-            return installedVersion;
+            return playerPrefsPersistanceService.Get(new PersistanceInputData(Constants.INSTALLED_VERSION, null)).Value;
         }
         
         private void ErrorGettingCompatibleVersions(System.Object sender, EventArgs eventErrorArgs)
